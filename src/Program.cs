@@ -1,11 +1,11 @@
 using CryptoNG.Abstractions.App;
 using CryptoNG.Application.Desktop.Logging;
 using CryptoNG.Application.Desktop.Services;
-using CryptoNG.Services.Notifications;
 using Avalonia;
 using ReactiveUI.Avalonia;
 using Serilog;
 using System.Threading.Tasks;
+using LoggingExtensions = CryptoNG.Application.Desktop.Logging.LoggingExtensions;
 
 namespace CryptoNG.Application.Desktop;
 

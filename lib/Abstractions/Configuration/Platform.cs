@@ -1,0 +1,7 @@
+namespace CryptoNG.Abstractions.Configuration;
+
+public enum Platform
+{
+    Windows,
+    OSX
+}

@@ -1,0 +1,3 @@
+namespace CryptoNG.Abstractions.Cryptography;
+
+public interface ICertificate : ICertificateBase;

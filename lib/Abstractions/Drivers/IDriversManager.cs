@@ -1,0 +1,6 @@
+namespace CryptoNG.Abstractions.Drivers;
+
+public interface IDriversManager
+{
+    IReadOnlyList<IDriverInfo> Drivers { get; }
+}

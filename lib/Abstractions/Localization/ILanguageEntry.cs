@@ -1,0 +1,10 @@
+using System.Globalization;
+
+namespace CryptoNG.Abstractions.Localization;
+
+public interface ILanguageEntry
+{
+    string Name { get; }
+    CultureInfo Culture { get; }
+    bool IsDefault { get; }
+}

@@ -1,0 +1,8 @@
+namespace CryptoNG.Abstractions.NativeMessaging;
+
+public enum Browsers
+{
+    Chrome,
+    Edge,
+    Firefox
+}

@@ -1,0 +1,6 @@
+namespace CryptoNG.Abstractions.Sessions;
+
+public interface ISessionInfoProvider
+{
+    string SessionInfo { get; }
+}

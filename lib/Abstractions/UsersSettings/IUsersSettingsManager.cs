@@ -1,0 +1,6 @@
+namespace CryptoNG.Abstractions.UsersSettings;
+
+public interface IUsersSettingsManager
+{
+    IUsersSettings UsersSettings { get; }
+}
