@@ -38,7 +38,6 @@ namespace CryptoNG.Application.Desktop.DependencyInjection;
 internal static class ServiceCollectionExtensions
 {
     private const string LoggingSection = "Logging";
-    private const string LogOutputTemplate = "[{Timestamp:dd/MM/yy HH:mm:ss} | {Level:u3}][{AppInfo}]{Args}{NewLine}[{SessionInfo}]{NewLine}{Message:lj}{NewLine}{Exception}";
 
     public static IServiceCollection AddLogging(this IServiceCollection services, IConfiguration configuration, out TelemetryClient? telemetryClient)
     {
@@ -62,7 +61,7 @@ internal static class ServiceCollectionExtensions
                     .Enrich.With(new SessionInfoEnricher(provider.GetRequiredService<Lazy<ISessionInfoProvider>>()))
                 .WriteTo.File(App.Info.PathToLogFile!,
                     restrictedToMinimumLevel: options.MinimumLevel,
-                    outputTemplate: LogOutputTemplate,
+                    outputTemplate: LoggingExtensions.LogOutputTemplate,
                     fileSizeLimitBytes: 1073741824L,
                     retainedFileCountLimit: 31);
 
@@ -85,7 +84,7 @@ internal static class ServiceCollectionExtensions
 
             // Console output is added only while a debugger is attached.
             if (System.Diagnostics.Debugger.IsAttached)
-                _ = loggerConfiguration.WriteTo.Console(options.MinimumLevel, LogOutputTemplate);
+                _ = loggerConfiguration.WriteTo.Console(options.MinimumLevel, LoggingExtensions.LogOutputTemplate);
         });
 
         // Register Serilog as Splat's logger
