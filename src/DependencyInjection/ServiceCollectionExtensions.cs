@@ -59,10 +59,10 @@ internal static class ServiceCollectionExtensions
             _ = loggerConfiguration
                 .EnrichWithCommonProps()
                     .Enrich.With(new SessionInfoEnricher(provider.GetRequiredService<Lazy<ISessionInfoProvider>>()))
-                .WriteTo.File(App.Info.PathToLogFile!,
+                .WriteTo.File(App.Info.PathToLogFile,
                     restrictedToMinimumLevel: options.MinimumLevel,
                     outputTemplate: LoggingExtensions.LogOutputTemplate,
-                    fileSizeLimitBytes: 1073741824L,
+                    fileSizeLimitBytes: 1024 * 1024 * 1024,
                     retainedFileCountLimit: 31);
 
             if (client is not null)
