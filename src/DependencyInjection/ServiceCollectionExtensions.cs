@@ -25,6 +25,7 @@ using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Options;
 using Serilog;
 using Serilog.Events;
+using Splat.Serilog;
 using System;
 using System.Collections.Generic;
 using System.Collections.Immutable;
@@ -88,7 +89,7 @@ internal static class ServiceCollectionExtensions
         });
 
         // Register Serilog as Splat's logger
-        Splat.Serilog.MutableDependencyResolverExtensions.UseSerilogFullLogger(Splat.Locator.CurrentMutable);
+        Splat.Locator.CurrentMutable.UseSerilogFullLogger();
 
         return services;
     }
